@@ -29,7 +29,7 @@ namespace Memberurf330
         {
             string Str = null;
             // Codes -1 to -4 map to messages; any other code, including -5 and positive counts,
-            // leaves the result null, so callers can receive null instead of a message.
+            // gives an unknown-error message that carries the code.
             switch (ret)
             {
                 case -1:
@@ -43,6 +43,9 @@ namespace Memberurf330
                     break;
                 case -4:
                     Str = "指定的最大长度小于16";
+                    break;
+                default:
+                    Str = "未知错误(" + ret + ")";
                     break;
             }
             return Str;
@@ -68,7 +71,7 @@ namespace Memberurf330
             if (opendv)  //开启成功
             {
                 // Only a return of exactly 16 counts as a successful read; any other count, even a
-                // positive one, goes to the error mapping and yields null.
+                // positive one, goes to the error mapping.
                 int RetData = Read(StrBuffer, Mlen);
                 if (RetData == 16)  //读取成功
                 {

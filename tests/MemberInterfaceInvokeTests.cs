@@ -55,7 +55,7 @@ namespace Memberurf330
         {
             File.WriteAllText(card, "62220000");
             string cardData;
-            Assert.NotEqual("Success", member.ReadCardNo(out cardData, "COM1"));
+            Assert.Equal("未知错误(8)", member.ReadCardNo(out cardData, "COM1"));
             Assert.Equal("", cardData);
         }
 
@@ -66,7 +66,7 @@ namespace Memberurf330
             Assert.Equal("寻卡失败", member.ErrShow(-2));
             Assert.Equal("密钥效验错误", member.ErrShow(-3));
             Assert.Equal("指定的最大长度小于16", member.ErrShow(-4));
-            Assert.Null(member.ErrShow(-5));
+            Assert.Equal("未知错误(-5)", member.ErrShow(-5));
         }
 
         [Fact]
