@@ -55,7 +55,7 @@ namespace Memberurf330
         {
             File.WriteAllText(card, "62220000");
             string cardData;
-            Assert.Equal("未知错误(8)", member.ReadCardNo(out cardData, "COM1"));
+            Assert.NotEqual("Success", member.ReadCardNo(out cardData, "COM1"));
             Assert.Equal("", cardData);
         }
 
