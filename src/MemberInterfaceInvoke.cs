@@ -104,13 +104,12 @@ namespace Memberurf330
         /// <returns></returns>
         public string MakeNewCard(string cardData, string com)
         {
-            string CardData = cardData;
             bool opendv = OpenDevice(""); //返回bool类型
             if (opendv)  //开启成功
             {
                 // The length is fixed at 16 whatever the length of cardData, so the card number is
                 // expected to be exactly 16 characters.
-                int RetData = Write(CardData, 16);
+                int RetData = Write(cardData, 16);
                 // Unlike reading, any positive return is treated as a successful write.
                 if (RetData > 0)  //写入成功
                 {
