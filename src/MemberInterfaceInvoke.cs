@@ -53,7 +53,6 @@ namespace Memberurf330
         #endregion 返回值说明
 
         #region 读取会员卡号
-        #region 读取会员卡号
         /// <summary>
         /// 读取会员卡号
         /// </summary>
@@ -130,8 +129,6 @@ namespace Memberurf330
             else
                 return "打开设备失败";
         }
-        #endregion
-
         #endregion
     }
 }
