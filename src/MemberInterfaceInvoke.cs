@@ -27,7 +27,7 @@ namespace Memberurf330
         #region 返回值说明
         public string ErrShow(int ret)
         {
-            string Str = null;
+            string Str;
             // Codes -1 to -4 map to messages; any other code, including -5 and positive counts,
             // gives an unknown-error message that carries the code.
             switch (ret)
